@@ -1,0 +1,7 @@
+namespace FarsiLibrary.Win.Helpers
+{
+    /// <summary>
+    /// Notifies that a collection was cleared.
+    /// </summary>
+    public delegate void CollectionClear();
+}
