@@ -24,7 +24,6 @@ namespace PrinoVex.Tests
 
         public void Dispose()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(ProfilesPath, false);
             Directory.Delete(m_strFolder, true);
         }
 
