@@ -86,6 +86,11 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                 m_objLogFile.Fatal(exp.Message);
                 m_objLogFile.Fatal(exp.StackTrace);
             }
+            finally
+            {
+                if (key != null)
+                    key.Close();
+            }
             return f_OutlookProfileWrappers;
         }
 
@@ -102,12 +107,13 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             // Created lazily, only when a subkey has the 001f6700 value, so profiles without one
             // return null.
             Profile objProfileWrapper = null;
+            RegistryKey objProfileKey = null;
             try
             {
                 //open the profile key
                 string p_strKey = m_strRegisteryPath + "\\" + p_strProfileName;
 
-                RegistryKey objProfileKey = Registry.CurrentUser.OpenSubKey(p_strKey);
+                objProfileKey = Registry.CurrentUser.OpenSubKey(p_strKey);
 
                 // Throws if the profile key vanished since enumeration; the outer catch logs it
                 // and returns null.
@@ -119,7 +125,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                     try
                     {
 
-                        RegistryKey objProfileGUIDKey = objProfileKey.OpenSubKey(guid);
+                        using (RegistryKey objProfileGUIDKey = objProfileKey.OpenSubKey(guid))
                         if (objProfileGUIDKey != null)
                         {
                             string[] Strprofilevalues = objProfileGUIDKey.GetValueNames();
@@ -174,6 +180,11 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             {
                 m_objLogFile.Fatal(exp.Message);
                 m_objLogFile.Fatal(exp.StackTrace);
+            }
+            finally
+            {
+                if (objProfileKey != null)
+                    objProfileKey.Close();
             }
             return objProfileWrapper;
         }
