@@ -40,7 +40,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             {
                 // Kept in a field; if the profiles key is absent this is null and the outer catch
                 // logs and returns null.
-                key = (RegistryKey)Registry.CurrentUser.OpenSubKey(m_strRegisteryPath);
+                key = Registry.CurrentUser.OpenSubKey(m_strRegisteryPath);
 
                 //reading the profile names
                 string[] f_strProfiles = key.GetSubKeyNames();
@@ -225,8 +225,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                     {
                         try
                         {
-                            // Int32.Parse("0") is 0, and 0 + "A" concatenates to "0A".
-                            strValue = (Convert.ToString(Int32.Parse("0") + strHexNumber));
+                            strValue = "0" + strHexNumber;
                         }
                         catch (Exception ex)
                         {
@@ -329,7 +328,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                         try
                         {
                             // Same zero padding as GetPSTsForProfile, e.g. 0x5 becomes "05".
-                            strHexNumber = (Convert.ToString(Int32.Parse("0") + strHexNumber));
+                            strHexNumber = "0" + strHexNumber;
                             strLocation = strLocation + strHexNumber;
                             continue;
                         }
