@@ -48,7 +48,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                 if (f_strProfiles != null)
                 {
                     Profile objProfileWrapper;
-                    foreach (string i in f_strProfiles)
+                    foreach (string strProfileName in f_strProfiles)
                     {
 
                         
@@ -57,7 +57,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
                         {
                             // Returns null for profiles with no subkey holding the 001f6700 value,
                             // and those are skipped.
-                            objProfileWrapper = GetProfiles(i);
+                            objProfileWrapper = GetProfile(strProfileName);
                             if (objProfileWrapper != null)
                             {
                                 objArrOfProfileWrappers.Add(objProfileWrapper);
@@ -102,7 +102,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
 
         // Gets PSTs and details for a profile.
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private Profile GetProfiles(string p_strProfileName)
+        private Profile GetProfile(string p_strProfileName)
         {
             // Created lazily, only when a subkey has the 001f6700 value, so profiles without one
             // return null.
@@ -111,9 +111,9 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             try
             {
                 //open the profile key
-                string p_strKey = m_strRegisteryPath + "\\" + p_strProfileName;
+                string strKey = m_strRegisteryPath + "\\" + p_strProfileName;
 
-                objProfileKey = Registry.CurrentUser.OpenSubKey(p_strKey);
+                objProfileKey = Registry.CurrentUser.OpenSubKey(strKey);
 
                 // Throws if the profile key vanished since enumeration; the outer catch logs it
                 // and returns null.
