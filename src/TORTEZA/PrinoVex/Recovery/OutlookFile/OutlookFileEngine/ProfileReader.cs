@@ -204,7 +204,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             string strPSTValueName;
             try
             {
-                strProfileRegPath = @"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles";
+                strProfileRegPath = m_strRegisteryPath;
                 strProfilePSTNoPath = "9207f3e0a3b11019908b08002b2a56c2";
                 strPSTValueName = "01023d0e"; //PST GUIDs Subkey
 
@@ -238,7 +238,7 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
 
                     newvalue += strValue;
 
-                    // REGDATA should be a GUID and therefore 32 byte values long.
+                    // REGDATA should be a GUID, 16 bytes and therefore 32 hex digits long.
                     if (newvalue.Length == 32)
                     {
                         if ((bool)IsAPST(strProfileRegPath + @"\" + profileName + @"\" + newvalue))
@@ -391,15 +391,15 @@ namespace TORTEZA.PrinoVex.Recovery.OutlookFile.OutlookFileEngine
             return strString;
         }
         #endregion Private Methods
-        #region Other necessary members
+        #region Other Fields
         private RegistryKey key;
         private string f_strDefaultProfileName = null;
         /// <summary>
-        /// Root of per-user profile subkeys; GetPSTsForProfile repeats the same path inline.
+        /// Root of per-user profile subkeys.
         /// </summary>
         private static string m_strRegisteryPath = @"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles";
         private static string m_strProfile = "DefaultProfile";
         private string P_Type;
-        #endregion Other necessary members
+        #endregion Other Fields
     }
 }
